@@ -1,0 +1,29 @@
+using System;
+using System.Windows;
+using Common.Tools;
+
+namespace Monetization.Packs
+{
+    public class AsyncExecutor : IExecutor
+    {
+        public void Execute(Action action)
+        {
+            Action delAction = () =>
+            {
+                Application.Current.Dispatcher.Invoke(action);
+            };
+            // This returns at once, and a pool thread then blocks on Dispatcher.Invoke. Runs may
+            // execute out of call order, and their exceptions never reach the caller.
+            delAction.BeginInvoke(null, null);
+        }
+
+        public void Execute(Action<Object> action, object parameter)
+        {
+            Action<object> delAction = (p) =>
+            {
+                Application.Current.Dispatcher.Invoke(action, p);
+            };
+            delAction.BeginInvoke(parameter, null, null);
+        }
+    }
+}

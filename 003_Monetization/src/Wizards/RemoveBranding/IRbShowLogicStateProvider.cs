@@ -1,0 +1,11 @@
+namespace Monetization.Wizards.RemoveBranding
+{
+    public interface IRbShowLogicStateProvider
+    {
+        bool OfferWasShown { get; }
+        /// <summary>
+        /// The only member returning void here; the flag itself has no setter.
+        /// </summary>
+        void OfferDisplayed();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Monetization.Wizards.RemoveBrandingWithFastSpring
+{
+    public interface IRemoveBrandingPackSellingWizardFactoryWithFastSpring
+    {
+        IRemoveBrandingPackSellingWizardWithFastSpring CreateInstance(RemoveBrandingPackPurchaseFormSource purchaseFormSource);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Monetization.Wizards.WebWithFastSpring
+{
+    /// <summary>
+    /// FastSpring counterpart of the Web factory, also parameterless.
+    /// </summary>
+    public interface IWebPackSellingWizardFactoryWithFastSpring
+    {
+        IWebPackSellingWizardWithFastSpring CreateInstance();
+    }
+}
