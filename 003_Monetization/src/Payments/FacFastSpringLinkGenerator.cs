@@ -1,6 +1,5 @@
 using System;
 using DravotoCommon.Payment;
-using Monetization.Payments.Extensions;
 
 namespace Monetization.Payments
 {

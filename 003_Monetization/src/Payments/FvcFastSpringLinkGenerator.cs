@@ -1,6 +1,5 @@
 using Common.Tools;
 using Monetization.Payments.DefaultPaymentUriProviders;
-using Monetization.Payments.Extensions;
 
 namespace Monetization.Payments
 {

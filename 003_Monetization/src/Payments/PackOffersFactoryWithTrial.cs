@@ -1,5 +1,4 @@
 using DravotoCommon.Payment;
-using Monetization.Payments.Extensions;
 using Monetization.Payments.PriceProvidersInterfaces;
 
 namespace Monetization.Payments

@@ -1,7 +1,6 @@
 using System;
 using Analytics;
 using Analytics.Events.FVC;
-using Common.Models;
 using Common.Tools;
 using Common.Tools.License;
 using Monetization.Packs;

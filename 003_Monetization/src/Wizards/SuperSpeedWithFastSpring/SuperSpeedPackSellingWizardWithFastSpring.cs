@@ -2,7 +2,6 @@ using System;
 using Analytics;
 using Analytics.Events.FVC;
 using Common.Features;
-using Common.Models;
 using Common.Services;
 using Common.Tools;
 using Common.Tools.License;

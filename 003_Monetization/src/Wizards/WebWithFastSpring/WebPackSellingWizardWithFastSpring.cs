@@ -1,6 +1,5 @@
 using System;
 using Common.Features;
-using Common.Models;
 using Common.ReSharper.Annotations;
 using Common.Tools;
 using Common.Tools.License;

@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+
+namespace SplitTesting.Tests
+{
+    public class FastSpringCheckoutPopupAgainSplitTest : ISplitTest
+    {
+        public void Init(SplitTestGroup currentGroup)
+        {
+            CurrentGroup = currentGroup;
+        }
+
+        public SplitTestGroup CurrentGroup { get; private set; }
+
+        public string Identifier { get; } = "FastSpringCheckoutPopupAgain";
+        public string StorageKey { get; } = "fastSpringCheckoutPopupAgain";
+        public string PaymentParametersIdentifier { get; } = "FastSpringCheckoutPopupAgain";
+
+        public IEnumerable<SplitTestGroup> TestGroups { get; } = new[]
+        {
+            Groups.Enabled,
+            Groups.Disabled,
+        };
+
+        public class Groups
+        {
+            public static SplitTestGroup Enabled = new SplitTestGroup("Enabled");
+            public static SplitTestGroup Disabled = new SplitTestGroup("Disabled");
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+
+namespace SplitTesting.Tests
+{
+    public class LifetimePaymentAfterWeekSplitTest : ISplitTest
+    {
+        public void Init(SplitTestGroup currentGroup)
+        {
+            CurrentGroup = currentGroup;
+        }
+
+        public SplitTestGroup CurrentGroup { get; private set; }
+
+        public string Identifier { get; } = "LifetimePaymentAfterWeek";
+        public string StorageKey { get; } = "lifetimePaymentAfterWeek";
+        public string PaymentParametersIdentifier { get; } = "LifetimePaymentAfterWeek";
+
+        public IEnumerable<SplitTestGroup> TestGroups { get; } = new[]
+        {
+            Groups.Enabled,
+            Groups.Disabled,
+        };
+
+        public class Groups
+        {
+            public static SplitTestGroup Enabled = new SplitTestGroup("Enabled");
+            public static SplitTestGroup Disabled = new SplitTestGroup("Disabled");
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Monetization.Packs.Gold
+{
+    public enum GoldPackSellingState
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Monetization.Packs.GoldWithFastSpring
+{
+    public enum GoldPackSellingStateWithFastSpring
+    {
+    }
+}

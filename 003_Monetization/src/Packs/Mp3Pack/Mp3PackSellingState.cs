@@ -1,0 +1,6 @@
+namespace Monetization.Packs.Mp3Pack
+{
+    public enum Mp3PackSellingState
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Monetization.Packs.Mp3PackWithFastSpring
+{
+    public enum Mp3PackSellingStateWithFastSpring
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Monetization.Packs.RemoveBranding
+{
+    public enum RemoveBrandingPackSellingState
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Monetization.Packs.RemoveBrandingWithFastSpring
+{
+    public enum RemoveBrandingPackSellingStateWithFastSpring
+    {
+        Initial
+    }
+}

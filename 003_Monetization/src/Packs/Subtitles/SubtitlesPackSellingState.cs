@@ -1,0 +1,6 @@
+namespace Monetization.Packs.Subtitles
+{
+    public enum SubtitlesPackSellingState
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Monetization.Packs.SubtitlesWithFastSpring
+{
+    public enum SubtitlesPackSellingStateWithFastSpring
+    {
+    }
+}

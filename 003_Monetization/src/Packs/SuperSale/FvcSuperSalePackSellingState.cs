@@ -1,0 +1,6 @@
+namespace Monetization.Packs.SuperSale
+{
+    public enum FvcSuperSalePackSellingState
+    {
+    }
+}

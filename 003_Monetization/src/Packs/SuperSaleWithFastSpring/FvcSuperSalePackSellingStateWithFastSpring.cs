@@ -1,0 +1,7 @@
+namespace Monetization.Packs.SuperSaleWithFastSpring
+{
+    public enum FvcSuperSalePackSellingStateWithFastSpring
+    {
+        Initial
+    }
+}

@@ -1,0 +1,15 @@
+namespace Monetization.Packs.SuperSaleWithFastSpring
+{
+    public enum FvcSuperSalePackStateMachineTriggerWithFastSpring
+    {
+        OfferFastSpringButtonClicked,
+        OfferAlreadyHaveKeyClicked,
+        UrlOpened,
+        EnterKeyTyping,
+        EnterKeyAccept,
+        EnterKeyGetKey,
+        EnterKeyInstalledShow,
+        SuccessDialogShow,
+        CloseClicked
+    }
+}

@@ -1,0 +1,6 @@
+namespace Monetization.Packs.Web
+{
+    public enum WebPackSellingState
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Monetization.ResultHandlers
+{
+    public interface IAlreadyHaveKeyResultHandler
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Monetization.ResultHandlers
+{
+    public interface ICloseHandler
+    {
+        void HandleClose();
+    }
+}

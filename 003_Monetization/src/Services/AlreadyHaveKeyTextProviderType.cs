@@ -1,0 +1,7 @@
+namespace Monetization.Services
+{
+    public enum AlreadyHaveKeyTextProviderType
+    {
+        SuperSpeed
+    }
+}

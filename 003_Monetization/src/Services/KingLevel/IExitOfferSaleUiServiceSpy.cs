@@ -1,0 +1,6 @@
+namespace Monetization.Services.KingLevel
+{
+    public interface IExitOfferSaleUiServiceSpy
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Monetization.Services.SuperSale
+{
+    public interface ISuperSalePackUiServiceSpy
+    {
+    }
+}

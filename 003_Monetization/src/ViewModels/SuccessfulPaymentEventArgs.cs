@@ -1,0 +1,8 @@
+using System;
+
+namespace Monetization.ViewModels
+{
+    public class SuccessfulPaymentEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common.Services
+{
+    /// <summary>
+    /// Opens and closes the program's windows. Handed in by the program.
+    /// </summary>
+    public interface INavigator
+    {
+    }
+}

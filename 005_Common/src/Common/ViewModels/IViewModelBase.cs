@@ -1,0 +1,8 @@
+using System.ComponentModel;
+
+namespace Common.ViewModels
+{
+    public interface IViewModelBase : INotifyPropertyChanged
+    {
+    }
+}

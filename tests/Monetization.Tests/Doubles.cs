@@ -1,0 +1,60 @@
+using Monetization.Payments;
+using Monetization.Payments.PriceProvidersInterfaces;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Monetization.Tests
+{
+    /// <summary>
+    /// The caller's price providers: one object behind every price provider interface, with the
+    /// prices the test sets.
+    /// </summary>
+    public class Prices : ISubscriptionPricesProvider, ICrossedOutSubscriptionPricesProvider, ICrossedOutTrialPricesProvider,
+        ITrialPricesProvider, IAdditionalItemPriceProvider, IUnlimitedPriceProvider, IDiscountPriceProvider, IOfferCurrencyProvider
+    {
+        public Currency Currency = Currency.USD;
+        public decimal InitialShort = 0.95m, Short = 4.95m, InitialLong = 1.95m, Long = 9.95m, Unlimited = 29.95m;
+        public decimal CrossedOutShort = 5.95m, CrossedOutLong = 12.95m, CrossedOutUnlimited = 49.95m;
+        public decimal InitialTrial = 0.5m, Trial = 19.95m, CrossedOutTrial = 24.95m, AdditionalItem = 2.95m;
+        public decimal DiscountPrice = 14.95m;
+        public int Discount = 50;
+
+        public Currency GetCurrency() => Currency;
+        public decimal GetInitialShortPeriodPrice() => InitialShort;
+        public decimal GetShortPeriodPrice() => Short;
+        public decimal GetInitialLongPeriodPrice() => InitialLong;
+        public decimal GetLongPeriodPrice() => Long;
+        public decimal GetUnlimitedPeriodPrice() => Unlimited;
+        public int GetShortPeriodLength() => 1;
+        public int GetLongPeriodLength() => 1;
+        public string GetShortPeriodUnit() => "W";
+        public string GetLongPeriodUnit() => "M";
+        public decimal GetCrossedOutShortPeriodPrice() => CrossedOutShort;
+        public decimal GetCrossedOutLongPeriodPrice() => CrossedOutLong;
+        public decimal GetCrossedOutUnlimitedPeriodPrice() => CrossedOutUnlimited;
+        public decimal GetCrossedOutTrialPeriodPrice() => CrossedOutTrial;
+        public decimal GetInitialTrialPeriodPrice() => InitialTrial;
+        public decimal GetTrialPeriodPrice() => Trial;
+        public decimal GetAdditionalItemPrice() => AdditionalItem;
+        public decimal GetUnlimitedPrice() => Unlimited;
+        public decimal GetDiscountPrice() => DiscountPrice;
+        public int GetDiscount() => Discount;
+    }
+
+    /// <summary>
+    /// A caller's provider that only gives subscription prices.
+    /// </summary>
+    public class SubscriptionPricesOnly : ISubscriptionPricesProvider
+    {
+        public decimal GetInitialShortPeriodPrice() => 1;
+        public decimal GetShortPeriodPrice() => 2;
+        public decimal GetInitialLongPeriodPrice() => 3;
+        public decimal GetLongPeriodPrice() => 4;
+        public decimal GetUnlimitedPeriodPrice() => 5;
+        public int GetShortPeriodLength() => 1;
+        public int GetLongPeriodLength() => 1;
+        public string GetShortPeriodUnit() => "W";
+        public string GetLongPeriodUnit() => "M";
+    }
+}
