@@ -58,3 +58,40 @@ namespace Monetization.Tests
         public string GetLongPeriodUnit() => "M";
     }
 }
+
+namespace Monetization.Tests
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Net;
+    using System.Net.Sockets;
+    using Analytics;
+    using Common.Tools;
+
+    public class EnvironmentProvider : IEnvironmentProvider
+    {
+        public bool IsTestEnvironment { get; set; }
+        public Uri PaymentServerUri { get; set; }
+
+        /// <summary>
+        /// A loopback port that nothing listens on.
+        /// </summary>
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+    }
+
+    public class AnalyticsLog : IAnalytics, Payments.IWebPaymentAnalyticsSender
+    {
+        public readonly List<object> Events = new List<object>();
+
+        public void HandleEvent(IAnalyticsEvent analyticsEvent) => Events.Add(analyticsEvent);
+
+        public void Send(Guid paymentSessionId) => Events.Add(paymentSessionId);
+    }
+}

@@ -1,3 +1,5 @@
+using System;
+
 namespace Common.Tools
 {
     /// <summary>
@@ -5,5 +7,14 @@ namespace Common.Tools
     /// </summary>
     public interface IEnvironmentProvider
     {
+        /// <summary>
+        /// True when the program works against the vendor's test services.
+        /// </summary>
+        bool IsTestEnvironment { get; }
+
+        /// <summary>
+        /// The address of the vendor's payment server.
+        /// </summary>
+        Uri PaymentServerUri { get; }
     }
 }
