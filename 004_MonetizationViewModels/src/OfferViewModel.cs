@@ -14,7 +14,7 @@ namespace Monetization.ViewModels
 {
     /// <summary>
     /// View model for the price offer screen. Offers are fixed at construction, and the selection
-    /// resets to Unlimited each time the screen becomes visible.
+    /// resets to the lifetime offer each time the screen becomes visible.
     /// </summary>
     public class OfferViewModel : ViewModelBase, IOfferViewModel
     {
@@ -52,7 +52,7 @@ namespace Monetization.ViewModels
             }
             // Exactly three offers give the choosing view. Any other count, including zero, shows
             // a single specified price.
-            OfferPricesViewType = offerArray.Length == 3 ? OfferPricesViewType.WithOptionForChoose : OfferPricesViewType.WithSpecifiedPrice;
+            OfferPricesViewType = offerArray.Length == 3 ? OfferPricesViewType.ThreePrices : OfferPricesViewType.TwoPrices;
             // In the enabled experiment group the description texts are fixed here, and
             // UpdateDescriptionTexts leaves them untouched.
             if (SplitTests.WasAdded<FastSpringReturnSplitTest>() &&
@@ -63,10 +63,10 @@ namespace Monetization.ViewModels
             }
 
             Offers = offerArray;
-            // May be null here. IsVisible = true below selects Unlimited through First, which
-            // throws InvalidOperationException when no Unlimited offer exists. An empty list
+            // May be null here. IsVisible = true below selects the lifetime offer through First,
+            // which throws InvalidOperationException when no lifetime offer exists. An empty list
             // passes the distinct check and fails there.
-            SelectedOffer = Offers.FirstOrDefault(o => o.Type == OfferType.Unlimited);
+            SelectedOffer = Offers.FirstOrDefault(o => IsLifetime(o.Type));
             PayPalButtonText = formsTextProvider.PayPalButtonText;
             PayWithCardButtonText = formsTextProvider.PayWithCardButtonText;
 
@@ -140,9 +140,10 @@ namespace Monetization.ViewModels
                 _isVisible = value;
                 if (_isVisible)
                 {
-                    // Showing always resets the selection to Unlimited. Hiding clears IsBusy, so a
-                    // reopened screen does not keep the busy state from an earlier payment click.
-                    SelectedOfferType = OfferType.Unlimited;
+                    // Showing always resets the selection to the lifetime offer. Hiding clears
+                    // IsBusy, so a reopened screen does not keep the busy state from an earlier
+                    // payment click.
+                    SelectedOfferType = Offers.First(o => IsLifetime(o.Type)).Type;
                 }
                 if (!_isVisible)
                 {
@@ -256,6 +257,14 @@ namespace Monetization.ViewModels
             return false;
         }
 
+        /// <summary>
+        /// The offer factories make the lifetime offer as Permanent or Standard.
+        /// </summary>
+        private static bool IsLifetime(OfferType type)
+        {
+            return type == OfferType.Unlimited || type == OfferType.Permanent || type == OfferType.Standard;
+        }
+
         private void UpdateDescriptionTexts(OfferType type)
         {
             // Same experiment check as the constructor, so the texts set there are not overwritten
@@ -266,15 +275,17 @@ namespace Monetization.ViewModels
                 return;
             }
 
-            // Every non-Unlimited type counts as a subscription here. The description below
+            // Every non-lifetime type counts as a subscription here. The description below
             // instead falls back to the general purchase text for types other than Week and Month.
-            AdditionalDescriptionLabelText = type == OfferType.Unlimited
+            AdditionalDescriptionLabelText = IsLifetime(type)
                 ? _formsTextProvider.AdditionalDescriptionTextForUnlimitedOffer
                 : _formsTextProvider.AdditionalDescriptionTextForSubscriptionOffer;
 
             switch (type)
             {
                 case OfferType.Unlimited:
+                case OfferType.Permanent:
+                case OfferType.Standard:
                 {
                     DescriptionLabelText = _formsTextProvider.DescriptionTextForUnlimitedOffer;
                     break;
@@ -285,6 +296,7 @@ namespace Monetization.ViewModels
                     break;
                 }
                 case OfferType.Month:
+                case OfferType.LongTrialSubscription:
                 {
                     DescriptionLabelText = _formsTextProvider.DescriptionTextForMonthSubscriptionOffer;
                     break;

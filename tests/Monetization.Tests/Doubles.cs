@@ -95,3 +95,45 @@ namespace Monetization.Tests
         public void Send(Guid paymentSessionId) => Events.Add(paymentSessionId);
     }
 }
+
+namespace Monetization.Tests
+{
+    using System;
+    using Common.Tools;
+
+    /// <summary>
+    /// The caller's executor: runs each action at once on the calling thread.
+    /// </summary>
+    public class ImmediateExecutor : IExecutor
+    {
+        public void Execute(Action action) => action();
+
+        public void Execute(Action<object> action, object parameter) => action(parameter);
+    }
+}
+
+namespace Monetization.Tests
+{
+    using Monetization.Model;
+    using Monetization.Services.DesignProviders;
+    using Monetization.Services.TextProviders;
+
+    /// <summary>
+    /// The caller's key entry texts: each text is its own name.
+    /// </summary>
+    public class KeyTexts : IKeyValidationTextProvider
+    {
+        public string EnterKeyOrEmailText => "EnterKeyOrEmail";
+        public string KeyInstructionsText => "KeyInstructions";
+        public string KeyHasExpiredText => "KeyHasExpired";
+        public string IllegalKeyText => "IllegalKey";
+        public string HasAlreadyBeenActivatedText => "HasAlreadyBeenActivated";
+        public string ThankYouText => "ThankYou";
+        public string UnsuccessfulCaseHandlingInstructionsText => "UnsuccessfulCaseHandlingInstructions";
+    }
+
+    public class DefaultDesign : IOfferDesignProvider
+    {
+        public OfferDesign GetOfferDesign() => default(OfferDesign);
+    }
+}

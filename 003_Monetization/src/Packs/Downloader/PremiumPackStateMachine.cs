@@ -323,7 +323,7 @@ namespace Monetization.Packs.Downloader
 		/// </summary>
 		public string ExportToDotGraph()
 		{
-			return _stateMachine.ToDotGraph();
+			return Stateless.Graph.UmlDotGraph.Format(_stateMachine.GetInfo());
 		}
 	}
 }

@@ -2,6 +2,20 @@ namespace Monetization.Packs.RemoveBrandingWithFastSpring
 {
     public enum RemoveBrandingPackSellingStateWithFastSpring
     {
-        Initial
+        Initial,
+        Offer,
+        DiscountOffer,
+        OpenPayPalUrl,
+        OpenFastSpringUrl,
+        OpenPayPalUrlFromDiscount,
+        OpenFastSpringUrlFromDiscount,
+        EnterKey,
+        EnterKeyFromDiscount,
+        EnterKeyTyping,
+        EnterKeyTypingFromDiscount,
+        EnterKeyAccept,
+        EnterKeyInstalled,
+        SuccessDialog,
+        Completed
     }
 }

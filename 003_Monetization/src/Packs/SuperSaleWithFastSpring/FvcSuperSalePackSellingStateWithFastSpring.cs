@@ -2,6 +2,13 @@ namespace Monetization.Packs.SuperSaleWithFastSpring
 {
     public enum FvcSuperSalePackSellingStateWithFastSpring
     {
-        Initial
+        Initial,
+        OpenFastSpringUrl,
+        EnterKey,
+        EnterKeyTyping,
+        EnterKeyAccept,
+        EnterKeyInstalled,
+        SuccessDialog,
+        Completed
     }
 }

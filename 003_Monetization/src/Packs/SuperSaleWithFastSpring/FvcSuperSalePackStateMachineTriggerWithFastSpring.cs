@@ -10,6 +10,7 @@ namespace Monetization.Packs.SuperSaleWithFastSpring
         EnterKeyGetKey,
         EnterKeyInstalledShow,
         SuccessDialogShow,
-        CloseClicked
+        CloseClicked,
+        CompletedEventFired
     }
 }

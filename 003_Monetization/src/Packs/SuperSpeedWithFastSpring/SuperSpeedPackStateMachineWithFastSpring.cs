@@ -277,7 +277,7 @@ namespace Monetization.Packs.SuperSpeedWithFastSpring
 
         public string ExportToDotGraph()
         {
-            return _stateMachine.ToDotGraph();
+            return Stateless.Graph.UmlDotGraph.Format(_stateMachine.GetInfo());
         }
     }
 }

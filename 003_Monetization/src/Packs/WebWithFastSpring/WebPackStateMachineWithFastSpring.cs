@@ -274,7 +274,7 @@ namespace Monetization.Packs.WebWithFastSpring
 		/// </summary>
 		public string ExportToDotGraph()
 		{
-			return _stateMachine.ToDotGraph();
+			return Stateless.Graph.UmlDotGraph.Format(_stateMachine.GetInfo());
 		}
 	}
 }

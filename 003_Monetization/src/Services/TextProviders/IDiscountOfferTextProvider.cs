@@ -5,5 +5,6 @@ namespace Monetization.Services.TextProviders
     /// </summary>
     public interface IDiscountOfferTextProvider
     {
+        string Text { get; }
     }
 }

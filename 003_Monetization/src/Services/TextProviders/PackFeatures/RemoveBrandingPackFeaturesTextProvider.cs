@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace Monetization.Services.TextProviders.PackFeatures
+{
+    public class RemoveBrandingPackFeaturesTextProvider : IPackFeaturesTextProvider
+    {
+        public string ExtraFeaturesTitle { get; } = Resources.Monetization.PackExtraFeaturesTitle;
+
+        public List<string> PackFeatures { get; } = new List<string>
+        {
+            Resources.Monetization.RemoveBrandingPackFirstFeature,
+            Resources.Monetization.RemoveBrandingPackSecondFeature
+        };
+    }
+}
