@@ -5,5 +5,11 @@ namespace Monetization.Services
     /// </summary>
     public interface IAlreadyHaveKeyTextProvider
     {
+        string KeyInstructionsText { get; }
+        string KeyHasExpiredText { get; }
+        string IllegalKeyText { get; }
+        string HasAlreadyBeenActivatedText { get; }
+        string ThankYouText { get; }
+        string UnsuccessfulCaseHandlingInstructionsText { get; }
     }
 }

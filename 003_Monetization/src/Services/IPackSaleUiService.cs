@@ -9,7 +9,8 @@ namespace Monetization.Services
     /// </summary>
     public interface IPackSaleUiService
     {
-        void InitializeViewModels(IOfferResultHandler offerResultHandler, ICloseHandler closeHandler);
+        void InitializeViewModels<TResultHandler>(TResultHandler resultHandler, ICloseHandler closeHandler)
+            where TResultHandler : IOfferResultHandler, IEnterKeyResultHandler;
         void ShowOffer();
         void ShowDiscountOffer();
         void ShowEnterKey();

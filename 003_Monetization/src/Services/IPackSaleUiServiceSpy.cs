@@ -1,6 +1,9 @@
+using Monetization.ViewModels;
+
 namespace Monetization.Services
 {
     public interface IPackSaleUiServiceSpy
     {
+        IPackStateViewModel PackStateViewModel { get; }
     }
 }

@@ -9,7 +9,8 @@ namespace Monetization.Services.SuperSale
     /// </summary>
     public interface IFvcSuperSalePackUiService
     {
-        void InitializeViewModels(IOfferResultHandler offerResultHandler, ICloseHandler closeHandler);
+        void InitializeViewModels<TResultHandler>(TResultHandler resultHandler, ICloseHandler closeHandler)
+            where TResultHandler : IOfferResultHandler, IEnterKeyResultHandler;
         void ShowEnterKey();
         void ExecuteInDisabledKeyEnterContext(Action action);
         void ApplyKeyValidationResult(KeyValidationResult keyValidationResult);

@@ -5,5 +5,9 @@ namespace Common.DravotoDialogs
     /// </summary>
     public interface INotifyDialogShower
     {
+        /// <summary>
+        /// Tells that the pack was activated, and returns when the user has closed the dialog.
+        /// </summary>
+        void ShowSuccessDialog();
     }
 }
