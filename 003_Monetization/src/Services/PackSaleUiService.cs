@@ -1,7 +1,5 @@
-using System;
 using Common.DravotoDialogs;
 using Common.Services;
-using Common.Tools;
 using Monetization.ResultHandlers;
 using Monetization.ViewModels;
 
@@ -9,39 +7,31 @@ namespace Monetization.Services
 {
     /// <summary>
     /// Shows the pack window and switches it between its offer, discount offer and key entry
-    /// screens. The window opens through the navigator when a screen is shown while it is closed.
-    /// Closing the window hands the close to the wizard, which may show the next screen.
+    /// screens.
     /// </summary>
-    public class PackSaleUiService : IPackSaleUiService, IPackSaleUiServiceSpy
+    public class PackSaleUiService : PackWindowUiService, IPackSaleUiService, IPackSaleUiServiceSpy
     {
         private readonly PackViewModelsFactory _viewModelsFactory;
-        private readonly INavigator _navigator;
-        private readonly INotifyDialogShower _dialogShower;
-        private ICloseHandler _closeHandler;
-        private bool _isWindowOpen;
 
         public PackSaleUiService(PackViewModelsFactory viewModelsFactory, INavigator navigator, INotifyDialogShower dialogShower)
+            : base(navigator, dialogShower)
         {
             _viewModelsFactory = viewModelsFactory;
-            _navigator = navigator;
-            _dialogShower = dialogShower;
         }
 
         public IPackStateViewModel PackStateViewModel { get; private set; }
+        protected override object Window => PackStateViewModel;
+        protected override IEnterKeyViewModel EnterKeyViewModel => PackStateViewModel.EnterKeyViewModel;
 
         public void InitializeViewModels<TResultHandler>(TResultHandler resultHandler, ICloseHandler closeHandler)
             where TResultHandler : IOfferResultHandler, IEnterKeyResultHandler
         {
-            _closeHandler = closeHandler;
+            CloseHandler = closeHandler;
             PackStateViewModel = _viewModelsFactory.CreatePackStateViewModel();
             PackStateViewModel.OfferViewModel.BindTo(resultHandler);
             PackStateViewModel.DiscountOfferViewModel.BindTo(resultHandler);
             PackStateViewModel.EnterKeyViewModel.BindTo(resultHandler);
-            PackStateViewModel.CloseClicked += () =>
-            {
-                CloseWindow();
-                _closeHandler.HandleClose();
-            };
+            PackStateViewModel.CloseClicked += HandleWindowClose;
         }
 
         public void ShowOffer()
@@ -54,65 +44,25 @@ namespace Monetization.Services
             Show(PackStateViewModel.DiscountOfferViewModel);
         }
 
-        public void ShowEnterKey()
+        public override void ShowEnterKey()
         {
-            Show(PackStateViewModel.EnterKeyViewModel);
-            PackStateViewModel.EnterKeyViewModel.IsEnterKeyFieldDisabled = false;
+            Show(EnterKeyViewModel);
+            EnterKeyViewModel.IsEnterKeyFieldDisabled = false;
         }
 
-        public void ExecuteInDisabledKeyEnterContext(Action action)
-        {
-            PackStateViewModel.EnterKeyViewModel.ExecuteDisabled(action);
-        }
-
-        public void ApplyKeyValidationResult(KeyValidationResult keyValidationResult)
-        {
-            PackStateViewModel.EnterKeyViewModel.KeyValidationResult = keyValidationResult;
-        }
-
-        public void CloseEnterKey()
-        {
-            CloseWindow();
-        }
-
-        /// <summary>
-        /// Returns once the user has closed the dialog, and hands that close to the wizard.
-        /// </summary>
-        public void ShowSuccessDialog()
+        public override void ShowSuccessDialog()
         {
             PackStateViewModel.IsCloseButtonVisible = _viewModelsFactory.ShouldShowOfferCrossOnSuccess;
-            _dialogShower.ShowSuccessDialog();
-            _closeHandler.HandleClose();
-        }
-
-        /// <summary>
-        /// The installed key is shown in a disabled key field.
-        /// </summary>
-        public void ShowEnterKeyInstalled(string key)
-        {
-            ShowEnterKey();
-            PackStateViewModel.EnterKeyViewModel.IsEnterKeyFieldDisabled = true;
-            PackStateViewModel.EnterKeyViewModel.Key = key;
+            base.ShowSuccessDialog();
         }
 
         private void Show(IViewModelWithVisibility viewModel)
         {
-            if (!_isWindowOpen)
+            if (OpenWindow())
             {
-                _isWindowOpen = true;
                 PackStateViewModel.IsCloseButtonVisible = true;
-                _navigator.Open(PackStateViewModel);
             }
             PackStateViewModel.SwitchTo(viewModel);
-        }
-
-        private void CloseWindow()
-        {
-            if (_isWindowOpen)
-            {
-                _isWindowOpen = false;
-                _navigator.Close(PackStateViewModel);
-            }
         }
     }
 }

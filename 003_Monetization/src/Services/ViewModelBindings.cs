@@ -1,4 +1,3 @@
-using System;
 using Monetization.ResultHandlers;
 using Monetization.ViewModels;
 
@@ -34,22 +33,6 @@ namespace Monetization.Services
             enterKeyViewModel.OnGetKeyLinkClicked += (sender, e) => resultHandler.HandleGetKeyLink();
             enterKeyViewModel.OnReactivateKeyClicked += (sender, e) => resultHandler.HandleReactivateKeyLink(enterKeyViewModel.Key);
             enterKeyViewModel.OnGetFreeKeyClicked += (sender, e) => resultHandler.HandleGetFreeKeyLink(enterKeyViewModel.Key);
-        }
-
-        /// <summary>
-        /// The key field stays disabled while the action runs.
-        /// </summary>
-        public static void ExecuteDisabled(this IEnterKeyViewModel enterKeyViewModel, Action action)
-        {
-            enterKeyViewModel.IsEnterKeyFieldDisabled = true;
-            try
-            {
-                action();
-            }
-            finally
-            {
-                enterKeyViewModel.IsEnterKeyFieldDisabled = false;
-            }
         }
     }
 }
