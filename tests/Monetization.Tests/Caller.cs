@@ -19,7 +19,7 @@ namespace Monetization.Tests
     /// </summary>
     public class Caller : IPack, ILicense, ILicenseChecker, INavigator, INotifyDialogShower, ICompatibilityChecker, IReactivateKeyService,
         IBusinessFeature, IKeyActivationStatisticsSender, IOfferAnalyticsSender, IDiscountOfferAnalyticsSender, IAnalytics,
-        IAlreadyHaveKeyTextProvidersFactory, IAlreadyHaveKeyTextProvider, IPaymentParametersBuilder
+        IAlreadyHaveKeyTextProvidersFactory, IPaymentParametersBuilder
     {
         public readonly List<string> Log = new List<string>();
         public readonly List<IAnalyticsEvent> Events = new List<IAnalyticsEvent>();
@@ -57,13 +57,7 @@ namespace Monetization.Tests
         public void SendShowDiscountOfferEvent(string packName) => Log.Add("discount shown " + packName);
         public void SendPaySelectedDiscountEvent(IOffer offer, string paymentMethod) => Log.Add(paymentMethod + " selected discount " + offer.Product);
         public void HandleEvent(IAnalyticsEvent analyticsEvent) => Events.Add(analyticsEvent);
-        public IAlreadyHaveKeyTextProvider Create(AlreadyHaveKeyTextProviderType type) => this;
-        public string KeyInstructionsText => "KeyInstructions";
-        public string KeyHasExpiredText => "KeyHasExpired";
-        public string IllegalKeyText => "IllegalKey";
-        public string HasAlreadyBeenActivatedText => "HasAlreadyBeenActivated";
-        public string ThankYouText => "ThankYou";
-        public string UnsuccessfulCaseHandlingInstructionsText => "UnsuccessfulCaseHandlingInstructions";
+        public IAlreadyHaveKeyTextProvider Create(AlreadyHaveKeyTextProviderType type) => new KeyTexts();
     }
 
     public class PaymentSystem : IPaymentSystem

@@ -119,9 +119,9 @@ namespace Monetization.Tests
     using Monetization.Services.TextProviders;
 
     /// <summary>
-    /// The caller's key entry texts: each text is its own name.
+    /// The caller's key entry and already-have-key texts: each text is its own name.
     /// </summary>
-    public class KeyTexts : IKeyValidationTextProvider
+    public class KeyTexts : IKeyValidationTextProvider, Monetization.Services.IAlreadyHaveKeyTextProvider
     {
         public string EnterKeyOrEmailText => "EnterKeyOrEmail";
         public string KeyInstructionsText => "KeyInstructions";
