@@ -185,6 +185,7 @@ namespace Monetization.Tests
 
             wizard.Start();
             wizard.HandleKeyChanged("BOUGHT-KEY");
+            Assert.False(((EnterKeyViewModel)wizard.PackSaleUiService.PackStateViewModel.EnterKeyViewModel).IsGetKeyLinkVisible);
             wizard.HandleEnteredKeyAccept("BOUGHT-KEY");
 
             Assert.Equal(new[]

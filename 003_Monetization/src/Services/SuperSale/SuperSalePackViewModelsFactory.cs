@@ -11,7 +11,8 @@ namespace Monetization.Services.SuperSale
 {
     /// <summary>
     /// Builds the super sale window with its offer and key entry screens. The price is written
-    /// with the currency sign in the given culture.
+    /// with the currency sign in the given culture. The key screen has no "get a key" link: the
+    /// super sale flow has no offer screen for it to go back to.
     /// </summary>
     public class SuperSalePackViewModelsFactory
     {
@@ -43,7 +44,7 @@ namespace Monetization.Services.SuperSale
             {
                 OfferViewModel = new SingleOfferViewModel(_offer, _formsTextProvider,
                     _isPayPalButtonVisible ? PaymentButtonCountsVariants.TwoButtons : PaymentButtonCountsVariants.OneButton),
-                EnterKeyViewModel = new EnterKeyViewModel(_keyValidationTextProvider)
+                EnterKeyViewModel = new EnterKeyViewModel(_keyValidationTextProvider, false, false)
             };
         }
     }
