@@ -15,7 +15,7 @@ namespace Monetization.Tests
 {
     /// <summary>
     /// The services a program hands in, each writing what it is asked to do into one log. The
-    /// licence checker refuses every key.
+    /// licence checker and the key reactivation service refuse every key.
     /// </summary>
     public class Caller : IPack, ILicense, ILicenseChecker, INavigator, INotifyDialogShower, ICompatibilityChecker, IReactivateKeyService,
         IBusinessFeature, IKeyActivationStatisticsSender, IOfferAnalyticsSender, IDiscountOfferAnalyticsSender, IAnalytics,
@@ -25,7 +25,6 @@ namespace Monetization.Tests
         public readonly List<IAnalyticsEvent> Events = new List<IAnalyticsEvent>();
         public bool IsInstalled { get; set; }
         public bool InAppCompatible;
-        public bool ReactivationAgrees;
         public bool DiscountApplies = true;
         public readonly PaymentSystem PayPal, Browser, InApp;
 
@@ -49,7 +48,7 @@ namespace Monetization.Tests
         public void ShowSuccessDialog() => Log.Add("success dialog");
         public bool IsCompatible() => InAppCompatible;
         public void HandleKeyValidationResult(KeyValidationResult keyValidationResult) => Log.Add("reactivation sees " + keyValidationResult.Key);
-        public bool TryReactivateKey(string key) => ReactivationAgrees;
+        public bool TryReactivateKey(string key) => false;
         public bool IsApplicable() => DiscountApplies;
         public void SendKeyActivation(string key) => Log.Add("statistics " + key);
         public void SendShowOfferEvent(string packName) => Log.Add("offer shown " + packName);

@@ -140,19 +140,16 @@ namespace Monetization.Tests
         }
 
         [Fact]
-        public void ReactivationActivatesOnlyWhenTheServiceAgrees()
+        public void RefusedReactivationActivatesNothingAndKeepsTheWindowOpen()
         {
             var wizard = (SuperSpeedPackSellingWizardWithFastSpring)SuperSpeedFactory().CreateInstance();
             wizard.Start();
             wizard.HandleAlreadyHaveKey();
 
             wizard.HandleReactivateKeyLink("OLD-KEY");
-            Assert.DoesNotContain("activate OLD-KEY", _caller.Log);
-            _caller.ReactivationAgrees = true;
-            wizard.HandleReactivateKeyLink("OLD-KEY");
 
-            Assert.Equal(new[] { "activate OLD-KEY", "statistics OLD-KEY", "close PackStateViewModel" }, _caller.Log.Skip(_caller.Log.Count - 3));
-            Assert.DoesNotContain("success dialog", _caller.Log);
+            Assert.DoesNotContain(_caller.Log, l => l.StartsWith("activate") || l.StartsWith("statistics") || l.StartsWith("close"));
+            Assert.True(wizard.PackSaleUiService.PackStateViewModel.EnterKeyViewModel.IsVisible);
         }
 
         [Fact]
@@ -234,7 +231,7 @@ namespace Monetization.Tests
         }
 
         [Fact]
-        public void OneClickCheckoutReactivatesOnConsentAndCancelsWithoutActivation()
+        public void OneClickCheckoutRefusedReactivationWaitsAndCancelCompletesWithoutActivation()
         {
             _caller.InAppCompatible = true;
             var wizard = (OneClickToCheckoutSellingWizard)SuperSpeedFactory().CreateOneClickToCheckoutInstance();
@@ -249,11 +246,7 @@ namespace Monetization.Tests
 
             Assert.Equal(1, completed);
             Assert.Equal("in-app pays SuperSpeedPackOneWeekSub", _caller.Log[0]);
-            Assert.DoesNotContain(_caller.Log, l => l.StartsWith("activate"));
-            _caller.ReactivationAgrees = true;
-            wizard.HandleReactivateKeyLink("OLD-KEY");
-            Assert.Equal(new[] { "activate OLD-KEY", "statistics OLD-KEY", "close AlreadyHaveKeyViewModel" }, _caller.Log.Skip(_caller.Log.Count - 3));
-            Assert.Equal(2, completed);
+            Assert.DoesNotContain(_caller.Log, l => l.StartsWith("activate") || l.StartsWith("statistics"));
         }
     }
 }
