@@ -39,6 +39,8 @@ namespace Monetization.Tests
 
             Assert.Equal(new[] { Products.MegaPackOneMonth, Products.MegaPackSixMonths, Products.MegaPackUnlimited }, offers.Select(o => o.Product));
             Assert.Equal(new[] { OfferType.LongTrialSubscription, OfferType.SecondLongTrialSubscription, OfferType.Permanent }, offers.Select(o => o.Type));
+            var everywhere = new PackOffersFactory(_prices).GetMegaPackEverywhereOffers(_prices).ToArray();
+            Assert.Equal(9.95m, ((SubscriptionOffer)everywhere[1]).RegularPrice);
         }
 
         [Fact]
@@ -96,7 +98,7 @@ namespace Monetization.Tests
             var offers = new PackOffersFactoryWithTrial(_prices).GetMegaPackEverywhereOffers(_prices).ToArray();
 
             Assert.Equal(new[] { OfferType.Promo, OfferType.SecondStep, OfferType.Standard }, offers.Select(o => o.Type));
-            Assert.Equal(0, ((SubscriptionOffer)offers[1]).RegularPrice);
+            Assert.Equal(9.95m, ((SubscriptionOffer)offers[1]).RegularPrice);
             Assert.Empty(((Offer)offers[2]).AdditionalItems);
         }
 

@@ -13,8 +13,9 @@ namespace Monetization.Packs
                 Application.Current.Dispatcher.Invoke(action);
             };
             // This returns at once, and a pool thread then blocks on Dispatcher.Invoke. Runs may
-            // execute out of call order, and their exceptions never reach the caller.
-            delAction.BeginInvoke(null, null);
+            // execute out of call order. EndInvoke rethrows, on the pool thread, an exception that
+            // the dispatcher's handlers leave unhandled.
+            delAction.BeginInvoke(delAction.EndInvoke, null);
         }
 
         public void Execute(Action<Object> action, object parameter)
@@ -23,7 +24,7 @@ namespace Monetization.Packs
             {
                 Application.Current.Dispatcher.Invoke(action, p);
             };
-            delAction.BeginInvoke(parameter, null, null);
+            delAction.BeginInvoke(parameter, delAction.EndInvoke, null);
         }
     }
 }

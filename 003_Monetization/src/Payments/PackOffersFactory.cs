@@ -75,7 +75,7 @@ namespace Monetization.Payments
             // On the Everywhere page the short plan is MegaPackOneMonthEverywhere with
             // OfferType.Week. PayPalLinkGenerator gives this product the short-period terms.
             var offerForShortPeriodPlanFromMegaPackEverywherePage = new SubscriptionOffer(subscriptionPricesProvider.GetInitialShortPeriodPrice(), Products.MegaPackOneMonthEverywhere, PackType.Mega, OfferType.Week, _currency, null, crossedOutSubscriptionPricesProvider.GetCrossedOutShortPeriodPrice(), subscriptionPricesProvider.GetShortPeriodPrice());
-            var offerForLongPeriodPlanFromMegaPackEverywherePage = new SubscriptionOffer(subscriptionPricesProvider.GetInitialLongPeriodPrice(), Products.MegaPackSixMonthsEverywhere, PackType.Mega, OfferType.LongTrialSubscription, _currency, null, crossedOutSubscriptionPricesProvider.GetCrossedOutLongPeriodPrice());
+            var offerForLongPeriodPlanFromMegaPackEverywherePage = new SubscriptionOffer(subscriptionPricesProvider.GetInitialLongPeriodPrice(), Products.MegaPackSixMonthsEverywhere, PackType.Mega, OfferType.LongTrialSubscription, _currency, null, crossedOutSubscriptionPricesProvider.GetCrossedOutLongPeriodPrice(), subscriptionPricesProvider.GetLongPeriodPrice());
 
             var additionalItems = this.GetAdditionalItems((IAdditionalItemPriceProvider)subscriptionPricesProvider);
             var offerForLifetimePlanFromMegaPackEverywherePage  = new Offer(subscriptionPricesProvider.GetUnlimitedPeriodPrice(), Products.MegaPackUnlimitedEverywhere, PackType.Mega, OfferType.Permanent, _currency, null, crossedOutSubscriptionPricesProvider.GetCrossedOutUnlimitedPeriodPrice(), additionalItems);

@@ -184,7 +184,6 @@ namespace Monetization.Payments
 				crossedOutShortPeriodPriceMegaPackEverywhereProvider.GetCrossedOutShortPeriodPrice(),
 				subscriptionPricesProvider.GetShortPeriodPrice());
 
-			// No later period price is passed for the long offer.
 			var secondOffer = new SubscriptionOffer(
 				subscriptionPricesProvider.GetInitialLongPeriodPrice(),
 				Products.FvcLongPeriodMegaEverywhere,
@@ -192,7 +191,8 @@ namespace Monetization.Payments
 				OfferType.SecondStep,
 				_currency,
 				null,
-				crossedOutShortPeriodPriceMegaPackEverywhereProvider.GetCrossedOutLongPeriodPrice());
+				crossedOutShortPeriodPriceMegaPackEverywhereProvider.GetCrossedOutLongPeriodPrice(),
+				subscriptionPricesProvider.GetLongPeriodPrice());
 
 			// This unlimited offer carries no additional items.
 			var thirdOffer = new Offer(
