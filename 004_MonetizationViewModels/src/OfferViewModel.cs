@@ -14,7 +14,7 @@ namespace Monetization.ViewModels
 {
     /// <summary>
     /// View model for the price offer screen. Offers are fixed at construction, and the selection
-    /// resets to the lifetime offer each time the screen becomes visible.
+    /// resets to the lifetime offer, where there is one, each time the screen becomes visible.
     /// </summary>
     public class OfferViewModel : ViewModelBase, IOfferViewModel
     {
@@ -63,9 +63,8 @@ namespace Monetization.ViewModels
             }
 
             Offers = offerArray;
-            // May be null here. IsVisible = true below selects the lifetime offer through First,
-            // which throws InvalidOperationException when no lifetime offer exists. An empty list
-            // passes the distinct check and fails there.
+            // May be null here. IsVisible = true below then selects the first offer, and with no
+            // offers leaves the selection null.
             SelectedOffer = Offers.FirstOrDefault(o => IsLifetime(o.Type));
             PayPalButtonText = formsTextProvider.PayPalButtonText;
             PayWithCardButtonText = formsTextProvider.PayWithCardButtonText;
@@ -140,10 +139,15 @@ namespace Monetization.ViewModels
                 _isVisible = value;
                 if (_isVisible)
                 {
-                    // Showing always resets the selection to the lifetime offer. Hiding clears
+                    // Showing always resets the selection to the lifetime offer, or to the first
+                    // offer when there is none; with no offers nothing is selected. Hiding clears
                     // IsBusy, so a reopened screen does not keep the busy state from an earlier
                     // payment click.
-                    SelectedOfferType = Offers.First(o => IsLifetime(o.Type)).Type;
+                    var offer = Offers.FirstOrDefault(o => IsLifetime(o.Type)) ?? Offers.FirstOrDefault();
+                    if (offer != null)
+                    {
+                        SelectedOfferType = offer.Type;
+                    }
                 }
                 if (!_isVisible)
                 {

@@ -136,13 +136,15 @@ namespace Monetization.Tests
         }
 
         [Fact]
-        public void OfferScreenRefusesMissingOrRepeatedOffers()
+        public void OfferScreenRefusesOnlyMissingOrRepeatedOffers()
         {
             var offer = new Offer(1, Products.WebPackUnlimited, PackType.Web, OfferType.Permanent, Currency.USD);
+            var week = new Offer(1, Products.WebPackOneWeekSub, PackType.Web, OfferType.Week, Currency.USD);
 
             Assert.Throws<ArgumentNullException>(() => new OfferViewModel(null, _forms, new WebPackFeaturesTextProvider()));
             Assert.Throws<ArgumentException>(() => new OfferViewModel(new[] { offer, offer }, _forms, new WebPackFeaturesTextProvider()));
-            Assert.Throws<InvalidOperationException>(() => new OfferViewModel(new IOffer[0], _forms, new WebPackFeaturesTextProvider()));
+            Assert.Null(new OfferViewModel(new IOffer[0], _forms, new WebPackFeaturesTextProvider()).SelectedOffer);
+            Assert.Same(week, new OfferViewModel(new IOffer[] { week }, _forms, new WebPackFeaturesTextProvider()).SelectedOffer);
         }
 
         [Fact]
