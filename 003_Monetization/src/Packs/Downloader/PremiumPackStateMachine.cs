@@ -215,25 +215,25 @@ namespace Monetization.Packs.Downloader
 			try
 			{
 				_triggersStack.Push(trigger);
-				var t = WrapTriggerWithParameters(trigger);
-				_stateMachine.Fire(t, (object)parameters);
+				var triggerWithParameters = WrapTriggerWithParameters(trigger);
+				_stateMachine.Fire(triggerWithParameters, (object)parameters);
 			}
 			catch (InvalidOperationException e)
 			{
 				// Reached when the current state does not permit the trigger, or when an entry
 				// action throws InvalidOperationException. The original exception is kept as the
 				// inner one.
-				var s = new StringBuilder();
-				s.AppendLine(e.Message);
-				s.AppendLine("Triggers stack:");
+				var builder = new StringBuilder();
+				builder.AppendLine(e.Message);
+				builder.AppendLine("Triggers stack:");
 				// Popping drains the record, so a later failure lists only triggers fired after
 				// this one.
 				while (_triggersStack.TryPop(out PremiumPackStateMachineTrigger item))
 				{
-					s.AppendLine(item.ToString());
+					builder.AppendLine(item.ToString());
 				}
 
-				throw new InvalidOperationException(s.ToString(), e);
+				throw new InvalidOperationException(builder.ToString(), e);
 			}
 		}
 
@@ -249,17 +249,17 @@ namespace Monetization.Packs.Downloader
 		private void OnUrlFastspringOpening(object param)
 		{
 			// Element 0 must be the IOffer passed with OfferFastSpringButtonClicked.
-			var o = (IOffer)((object[])param)[0];
+			var offer = (IOffer)((object[])param)[0];
 
-			_wrapper.Execute(() => UrlFastspringOpening?.Invoke(this, new OfferAcceptedEventArgs(o)));
+			_wrapper.Execute(() => UrlFastspringOpening?.Invoke(this, new OfferAcceptedEventArgs(offer)));
 		}
 
 		private void OnUrlPayPalOpening(object param)
 		{
 			// Element 0 must be the IOffer passed with OfferPayPalButtonClicked.
-			var o = (IOffer)((object[])param)[0];
+			var offer = (IOffer)((object[])param)[0];
 
-			_wrapper.Execute(() => UrlPayPalOpening?.Invoke(this, new OfferAcceptedEventArgs(o)));
+			_wrapper.Execute(() => UrlPayPalOpening?.Invoke(this, new OfferAcceptedEventArgs(offer)));
 		}
 
 		private void OnBarrierShow()
@@ -297,25 +297,25 @@ namespace Monetization.Packs.Downloader
 		{
 			// Each keystroke re-enters the typing state through PermitReentry, so this handler
 			// runs once per change, with the current text in element 0.
-			var o = (string)((object[]) param)[0];
+			var key = (string)((object[]) param)[0];
 			
-			_wrapper.Execute(() => EnterKeyTyping?.Invoke(this, new KeyChangedEventArgs(o)));
+			_wrapper.Execute(() => EnterKeyTyping?.Invoke(this, new KeyChangedEventArgs(key)));
 		}
 
 		private void OnEnterKeyAccept(object param)
 		{
 			// Both typing states lead to this one accept state, so whether the discount was shown
 			// is not kept past this point.
-			var o = (string)((object[]) param)[0];
+			var key = (string)((object[]) param)[0];
 
-			_wrapper.Execute(() => EnterKeyAccept?.Invoke(this, new KeyChangedEventArgs(o)));
+			_wrapper.Execute(() => EnterKeyAccept?.Invoke(this, new KeyChangedEventArgs(key)));
 		}
 
 		private void OnEnterKeyInstalledShow(object param)
 		{
-			var o = (string)((object[])param)[0];
+			var key = (string)((object[])param)[0];
 			
-			_wrapper.Execute(() => EnterKeyInstalled?.Invoke(this, new KeyChangedEventArgs(o)));
+			_wrapper.Execute(() => EnterKeyInstalled?.Invoke(this, new KeyChangedEventArgs(key)));
 		}
 
 		/// <summary>

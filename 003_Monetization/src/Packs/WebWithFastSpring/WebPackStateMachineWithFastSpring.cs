@@ -182,25 +182,25 @@ namespace Monetization.Packs.WebWithFastSpring
 			try
 			{
 				_triggersStack.Push(trigger);
-				var t = WrapTriggerWithParameters(trigger);
-				_stateMachine.Fire(t, (object)parameters);
+				var triggerWithParameters = WrapTriggerWithParameters(trigger);
+				_stateMachine.Fire(triggerWithParameters, (object)parameters);
 			}
 			catch (InvalidOperationException e)
 			{
 				// Reached for a trigger the current state does not permit, or for an
 				// InvalidOperationException thrown by an entry action. The original exception
 				// becomes the inner one.
-				var s = new StringBuilder();
-				s.AppendLine(e.Message);
-				s.AppendLine("Triggers stack:");
+				var builder = new StringBuilder();
+				builder.AppendLine(e.Message);
+				builder.AppendLine("Triggers stack:");
 				// Popping drains the record, so a later failure lists only triggers fired after
 				// this one.
 				while (_triggersStack.TryPop(out WebPackStateMachineTriggerWithFastSpring item))
 				{
-					s.AppendLine(item.ToString());
+					builder.AppendLine(item.ToString());
 				}
 
-				throw new InvalidOperationException(s.ToString(), e);
+				throw new InvalidOperationException(builder.ToString(), e);
 			}
 		}
 
@@ -215,17 +215,17 @@ namespace Monetization.Packs.WebWithFastSpring
 		private void OnPayPalShoppingCartOpening(object param)
 		{
 			// Element 0 must be the IOffer passed with OfferPayPalButtonClicked.
-			var o = (IOffer)((object[])param)[0];
+			var offer = (IOffer)((object[])param)[0];
 
-			_wrapper.Execute(() => PayPalShoppingCartOpening?.Invoke(this, new OfferAcceptedEventArgs(o)));
+			_wrapper.Execute(() => PayPalShoppingCartOpening?.Invoke(this, new OfferAcceptedEventArgs(offer)));
 		}
 
 		private void OnUrlFastspringOpening(object param)
 		{
 			// Element 0 must be the IOffer passed with OfferFastSpringButtonClicked.
-			var o = (IOffer)((object[]) param)[0];
+			var offer = (IOffer)((object[]) param)[0];
 
-			_wrapper.Execute(() => UrlFastspringOpening?.Invoke(this, new OfferAcceptedEventArgs(o)));
+			_wrapper.Execute(() => UrlFastspringOpening?.Invoke(this, new OfferAcceptedEventArgs(offer)));
 		}
 
 		private void OnOfferShow()
@@ -247,26 +247,26 @@ namespace Monetization.Packs.WebWithFastSpring
 		{
 			// PermitReentry makes each keystroke re-enter the typing state, so this handler runs
 			// once per change, with the current text in element 0.
-			var o = (string)((object[]) param)[0];
+			var key = (string)((object[]) param)[0];
 			
-			_wrapper.Execute(() => EnterKeyTyping?.Invoke(this, new KeyChangedEventArgs(o)));
+			_wrapper.Execute(() => EnterKeyTyping?.Invoke(this, new KeyChangedEventArgs(key)));
 		}
 
 		private void OnEnterKeyAccept(object param)
 		{
 			// Both typing states lead to this one accept state, so the discount branch is not
 			// tracked past this point.
-			var o = (string)((object[]) param)[0];
+			var key = (string)((object[]) param)[0];
 
-			_wrapper.Execute(() => EnterKeyAccept?.Invoke(this, new KeyChangedEventArgs(o)));
+			_wrapper.Execute(() => EnterKeyAccept?.Invoke(this, new KeyChangedEventArgs(key)));
 		}
 
 		private void OnEnterKeyInstalledShow(object param)
 		{
 			// Element 0 is the key string passed with EnterKeyInstalledShow.
-			var o = (string)((object[])param)[0];
+			var key = (string)((object[])param)[0];
 			
-			_wrapper.Execute(() => EnterKeyInstalled?.Invoke(this, new KeyChangedEventArgs(o)));
+			_wrapper.Execute(() => EnterKeyInstalled?.Invoke(this, new KeyChangedEventArgs(key)));
 		}
 
 		/// <summary>
