@@ -27,9 +27,7 @@ namespace Monetization.Payments
 			// IAdditionalItemPriceProvider. These are all views of the same object.
 			var crossedOutShortPeriodPriceWebPackProvider = (ICrossedOutSubscriptionPricesProvider)subscriptionPricesProvider;
 			var crossedOutTrialPriceWebPackProvider = (ICrossedOutTrialPricesProvider)subscriptionPricesProvider;
-			// Whatever the variable name says, this is the ITrialPricesProvider view, and it
-			// supplies both trial prices below.
-			var shortPeriodPriceWebPackProvider = (ITrialPricesProvider)subscriptionPricesProvider;
+			var trialPriceWebPackProvider = (ITrialPricesProvider)subscriptionPricesProvider;
 
 			// Arguments are passed in this order: initial price, product, pack, offer type,
 			// currency, null, crossed-out price, then the later period price.
@@ -44,14 +42,14 @@ namespace Monetization.Payments
 				subscriptionPricesProvider.GetShortPeriodPrice());
 
 			var trialOffer = new SubscriptionOffer(
-				shortPeriodPriceWebPackProvider.GetInitialTrialPeriodPrice(),
+				trialPriceWebPackProvider.GetInitialTrialPeriodPrice(),
 				Products.FvcTrialPeriod,
 				PackType.FormatConverter,
 				OfferType.Trial,
 				_currency,
 				null,
 				crossedOutTrialPriceWebPackProvider.GetCrossedOutTrialPeriodPrice(),
-				shortPeriodPriceWebPackProvider.GetTrialPeriodPrice());
+				trialPriceWebPackProvider.GetTrialPeriodPrice());
 
 			// Extra items are attached only to the unlimited offer. The two subscription offers
 			// get none.
@@ -80,8 +78,8 @@ namespace Monetization.Payments
 		public System.Collections.Generic.IEnumerable<IOffer> GetGoldPackOffers(ISubscriptionPricesProvider subscriptionPricesProvider)
 		{
 			var crossedOutShortPeriodPriceGoldPackProvider = (ICrossedOutSubscriptionPricesProvider)subscriptionPricesProvider;
-			var crossedOutTrialPriceTrialGoldPackProvider = (ICrossedOutTrialPricesProvider)subscriptionPricesProvider;
-			var shortPeriodPriceTrialGoldPackProvider = (ITrialPricesProvider)subscriptionPricesProvider;
+			var crossedOutTrialPriceGoldPackProvider = (ICrossedOutTrialPricesProvider)subscriptionPricesProvider;
+			var trialPriceGoldPackProvider = (ITrialPricesProvider)subscriptionPricesProvider;
 
 			var firstOffer = new SubscriptionOffer(
 				subscriptionPricesProvider.GetInitialShortPeriodPrice(),
@@ -94,14 +92,14 @@ namespace Monetization.Payments
 				subscriptionPricesProvider.GetShortPeriodPrice());
 
 			var trialOffer = new SubscriptionOffer(
-				shortPeriodPriceTrialGoldPackProvider.GetInitialTrialPeriodPrice(),
+				trialPriceGoldPackProvider.GetInitialTrialPeriodPrice(),
 				Products.FvcTrialPeriodGold,
 				PackType.GoldPack,
 				OfferType.Trial,
 				_currency,
 				null,
-				crossedOutTrialPriceTrialGoldPackProvider.GetCrossedOutTrialPeriodPrice(),
-				shortPeriodPriceTrialGoldPackProvider.GetTrialPeriodPrice());
+				crossedOutTrialPriceGoldPackProvider.GetCrossedOutTrialPeriodPrice(),
+				trialPriceGoldPackProvider.GetTrialPeriodPrice());
 
 			var additionalItems = GetAdditionalItems((IAdditionalItemPriceProvider)subscriptionPricesProvider);
 
@@ -213,8 +211,8 @@ namespace Monetization.Payments
 		public System.Collections.Generic.IEnumerable<IOffer> GetMp3PackOffers(ISubscriptionPricesProvider subscriptionPricesProvider)
 		{
 			var crossedOutShortPeriodPriceMp3PackProvider = (ICrossedOutSubscriptionPricesProvider)subscriptionPricesProvider;
-			var crossedOutTrialPriceTrialMp3PackProvider = (ICrossedOutTrialPricesProvider)subscriptionPricesProvider;
-			var shortPeriodPriceTrialMp3PackProvider = (ITrialPricesProvider)subscriptionPricesProvider;
+			var crossedOutTrialPriceMp3PackProvider = (ICrossedOutTrialPricesProvider)subscriptionPricesProvider;
+			var trialPriceMp3PackProvider = (ITrialPricesProvider)subscriptionPricesProvider;
 
 			var firstOffer = new SubscriptionOffer(
 				subscriptionPricesProvider.GetInitialShortPeriodPrice(),
@@ -227,14 +225,14 @@ namespace Monetization.Payments
 				subscriptionPricesProvider.GetShortPeriodPrice());
 
 			var trialOffer = new SubscriptionOffer(
-				shortPeriodPriceTrialMp3PackProvider.GetInitialTrialPeriodPrice(),
+				trialPriceMp3PackProvider.GetInitialTrialPeriodPrice(),
 				Products.FvcTrialPeriodMp3,
 				PackType.Mp3Pack,
 				OfferType.Trial,
 				_currency,
 				null,
-				crossedOutTrialPriceTrialMp3PackProvider.GetCrossedOutTrialPeriodPrice(),
-				shortPeriodPriceTrialMp3PackProvider.GetTrialPeriodPrice());
+				crossedOutTrialPriceMp3PackProvider.GetCrossedOutTrialPeriodPrice(),
+				trialPriceMp3PackProvider.GetTrialPeriodPrice());
 
 			var additionalItems = GetAdditionalItems((IAdditionalItemPriceProvider)subscriptionPricesProvider);
 
@@ -258,8 +256,8 @@ namespace Monetization.Payments
 		public System.Collections.Generic.IEnumerable<IOffer> GetSubtitlesPackOffers(ISubscriptionPricesProvider subscriptionPricesProvider)
 		{
 			var crossedOutShortPeriodPriceSubtitlesPackProvider = (ICrossedOutSubscriptionPricesProvider)subscriptionPricesProvider;
-			var crossedOutTrialPriceTrialSubtitlesPackProvider = (ICrossedOutTrialPricesProvider)subscriptionPricesProvider;
-			var shortPeriodPriceTrialSubtitlesPackProvider = (ITrialPricesProvider)subscriptionPricesProvider;
+			var crossedOutTrialPriceSubtitlesPackProvider = (ICrossedOutTrialPricesProvider)subscriptionPricesProvider;
+			var trialPriceSubtitlesPackProvider = (ITrialPricesProvider)subscriptionPricesProvider;
 
 			var firstOffer = new SubscriptionOffer(
 				subscriptionPricesProvider.GetInitialShortPeriodPrice(),
@@ -272,14 +270,14 @@ namespace Monetization.Payments
 				subscriptionPricesProvider.GetShortPeriodPrice());
 
 			var trialOffer = new SubscriptionOffer(
-				shortPeriodPriceTrialSubtitlesPackProvider.GetInitialTrialPeriodPrice(),
+				trialPriceSubtitlesPackProvider.GetInitialTrialPeriodPrice(),
 				Products.FvcTrialPeriodSubtitles,
 				PackType.SubtitlesPack,
 				OfferType.Trial,
 				_currency,
 				null,
-				crossedOutTrialPriceTrialSubtitlesPackProvider.GetCrossedOutTrialPeriodPrice(),
-				shortPeriodPriceTrialSubtitlesPackProvider.GetTrialPeriodPrice());
+				crossedOutTrialPriceSubtitlesPackProvider.GetCrossedOutTrialPeriodPrice(),
+				trialPriceSubtitlesPackProvider.GetTrialPeriodPrice());
 
 			var additionalItems = GetAdditionalItems((IAdditionalItemPriceProvider)subscriptionPricesProvider);
 
@@ -303,8 +301,8 @@ namespace Monetization.Payments
 		public System.Collections.Generic.IEnumerable<IOffer> GetSuperSpeedPackOffers(ISubscriptionPricesProvider subscriptionPricesProvider)
 		{
 			var crossedOutShortPeriodPriceSuperSpeedPackProvider = (ICrossedOutSubscriptionPricesProvider)subscriptionPricesProvider;
-			var crossedOutTrialPriceTrialSuperSpeedPackProvider = (ICrossedOutTrialPricesProvider)subscriptionPricesProvider;
-			var shortPeriodPriceTrialSuperSpeedPackProvider = (ITrialPricesProvider)subscriptionPricesProvider;
+			var crossedOutTrialPriceSuperSpeedPackProvider = (ICrossedOutTrialPricesProvider)subscriptionPricesProvider;
+			var trialPriceSuperSpeedPackProvider = (ITrialPricesProvider)subscriptionPricesProvider;
 
 			var firstOffer = new SubscriptionOffer(
 				subscriptionPricesProvider.GetInitialShortPeriodPrice(),
@@ -317,14 +315,14 @@ namespace Monetization.Payments
 				subscriptionPricesProvider.GetShortPeriodPrice());
 
 			var trialOffer = new SubscriptionOffer(
-				shortPeriodPriceTrialSuperSpeedPackProvider.GetInitialTrialPeriodPrice(),
+				trialPriceSuperSpeedPackProvider.GetInitialTrialPeriodPrice(),
 				Products.FvcTrialPeriodSuperSpeed,
 				PackType.SuperSpeedPack,
 				OfferType.Trial,
 				_currency,
 				null,
-				crossedOutTrialPriceTrialSuperSpeedPackProvider.GetCrossedOutTrialPeriodPrice(),
-				shortPeriodPriceTrialSuperSpeedPackProvider.GetTrialPeriodPrice());
+				crossedOutTrialPriceSuperSpeedPackProvider.GetCrossedOutTrialPeriodPrice(),
+				trialPriceSuperSpeedPackProvider.GetTrialPeriodPrice());
 
 			var additionalItems = GetAdditionalItems((IAdditionalItemPriceProvider)subscriptionPricesProvider);
 
@@ -349,8 +347,8 @@ namespace Monetization.Payments
 		public System.Collections.Generic.IEnumerable<IOffer> GetRemoveBrandingPackOffers(ISubscriptionPricesProvider subscriptionPricesProvider)
 		{
 			var crossedOutShortPeriodPriceRemoveBrandingPackProvider = (ICrossedOutSubscriptionPricesProvider)subscriptionPricesProvider;
-			var crossedOutTrialPriceTrialRemoveBrandingPackProvider = (ICrossedOutTrialPricesProvider)subscriptionPricesProvider;
-			var shortPeriodPriceTrialRemoveBrandingPackProvider = (ITrialPricesProvider)subscriptionPricesProvider;
+			var crossedOutTrialPriceRemoveBrandingPackProvider = (ICrossedOutTrialPricesProvider)subscriptionPricesProvider;
+			var trialPriceRemoveBrandingPackProvider = (ITrialPricesProvider)subscriptionPricesProvider;
 
 			var firstOffer = new SubscriptionOffer(
 				subscriptionPricesProvider.GetInitialShortPeriodPrice(),
@@ -363,14 +361,14 @@ namespace Monetization.Payments
 				subscriptionPricesProvider.GetShortPeriodPrice());
 
 			var trialOffer = new SubscriptionOffer(
-				shortPeriodPriceTrialRemoveBrandingPackProvider.GetInitialTrialPeriodPrice(),
+				trialPriceRemoveBrandingPackProvider.GetInitialTrialPeriodPrice(),
 				Products.FvcTrialPeriodRemoveBranding,
 				PackType.RemoveBrandingPack,
 				OfferType.Trial,
 				_currency,
 				null,
-				crossedOutTrialPriceTrialRemoveBrandingPackProvider.GetCrossedOutTrialPeriodPrice(),
-				shortPeriodPriceTrialRemoveBrandingPackProvider.GetTrialPeriodPrice());
+				crossedOutTrialPriceRemoveBrandingPackProvider.GetCrossedOutTrialPeriodPrice(),
+				trialPriceRemoveBrandingPackProvider.GetTrialPeriodPrice());
 
 			var additionalItems = GetAdditionalItems((IAdditionalItemPriceProvider)subscriptionPricesProvider);
 
@@ -395,8 +393,7 @@ namespace Monetization.Payments
 		public IOffer GetPackThroughExitOffer(IUnlimitedPriceProvider exitOfferPriceProvider)
 		{
 			var additionalItems = GetAdditionalItems((IAdditionalItemPriceProvider)exitOfferPriceProvider);
-			var exitOffer = new Offer(exitOfferPriceProvider.GetUnlimitedPrice(), Products.FvcUnlimitedPeriodMegaExitOffer, PackType.MegaPack, OfferType.Standard, _currency, null, 0, additionalItems);
-			return exitOffer;
+			return new Offer(exitOfferPriceProvider.GetUnlimitedPrice(), Products.FvcUnlimitedPeriodMegaExitOffer, PackType.MegaPack, OfferType.Standard, _currency, null, 0, additionalItems);
 		}
 
 		/// <summary>
@@ -405,8 +402,7 @@ namespace Monetization.Payments
 		public IOffer GetSuperSalePackOffer(IUnlimitedPriceProvider superSalePriceProvider)
 		{
 			var additionalItems = GetAdditionalItems((IAdditionalItemPriceProvider)superSalePriceProvider);
-			var firstOffer = new Offer(superSalePriceProvider.GetUnlimitedPrice(), Products.FvcUnlimitedPeriodSuperSale, PackType.SuperSalePack, OfferType.Standard, _currency, null, 0, additionalItems);
-			return firstOffer;
+			return new Offer(superSalePriceProvider.GetUnlimitedPrice(), Products.FvcUnlimitedPeriodSuperSale, PackType.SuperSalePack, OfferType.Standard, _currency, null, 0, additionalItems);
 		}
 
 		/// <summary>
