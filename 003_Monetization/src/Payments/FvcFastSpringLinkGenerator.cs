@@ -43,9 +43,9 @@ namespace Monetization.Payments
 
 			// The payment is built for the country given to the constructor, with the injected uri
 			// provider.
-			var generateLinkFor = new DirectContextualCommercePayment(_webPaymentAnalyticsSender, paymentInfo.Offer.TotalPrice, _contextualCommerceUriProvider, OfferNameToCanonicalProductIdMapping.GetCanonicalProductId(product), _country);
-			generateLinkFor.SetPaymentSessionGuid(paymentInfo.PaymentSessionId);
-			return generateLinkFor.GenerateLink();
+			var payment = new DirectContextualCommercePayment(_webPaymentAnalyticsSender, paymentInfo.Offer.TotalPrice, _contextualCommerceUriProvider, OfferNameToCanonicalProductIdMapping.GetCanonicalProductId(product), _country);
+			payment.SetPaymentSessionGuid(paymentInfo.PaymentSessionId);
+			return payment.GenerateLink();
 		}
 	}
 }

@@ -23,11 +23,11 @@ namespace Monetization.Payments
 		{
 			// A new uri provider is built from the environment provider for each link.
 			var uriProvider = new DirectContextualCommerceUriProvider(_environmentProvider);
-			var generateLinkFor = new DirectContextualCommercePayment(_webPaymentAnalyticsSender,
+			var payment = new DirectContextualCommercePayment(_webPaymentAnalyticsSender,
 				paymentInfo.Offer.TotalPrice, uriProvider, GetProductId(paymentInfo.Offer.Product),
 				_country);
-			generateLinkFor.SetPaymentSessionGuid(paymentInfo.PaymentSessionId);
-			return generateLinkFor.GenerateLink();
+			payment.SetPaymentSessionGuid(paymentInfo.PaymentSessionId);
+			return payment.GenerateLink();
 		}
 
 		/// <summary>

@@ -69,10 +69,10 @@ namespace Monetization.Payments
         {
             return new PayPalAdvancedSubscriptionModel
                 {
-                    FirstPaymentPrice = (decimal)0.95,
+                    FirstPaymentPrice = 0.95m,
                     FirstPeriodLength = 1,
                     FirstPeriodTimeUnit = "W",
-                    AfterPaymentPrice = (decimal)4.95
+                    AfterPaymentPrice = 4.95m
                 };
         }
 
@@ -81,10 +81,10 @@ namespace Monetization.Payments
         {
             return new PayPalAdvancedSubscriptionModel
             {
-                FirstPaymentPrice = (decimal)1.95,
+                FirstPaymentPrice = 1.95m,
                 FirstPeriodLength = 1,
                 FirstPeriodTimeUnit = "M",
-                AfterPaymentPrice = (decimal)9.95
+                AfterPaymentPrice = 9.95m
             };
         }
 

@@ -103,8 +103,8 @@ namespace Monetization.Wizards.WebWithFastSpring
         {
             // Each click creates a new PaymentInfo with a fresh Guid, so repeated clicks are
             // separate payments.
-            var shop = new PaymentInfo(Guid.NewGuid(), offerAcceptedEventArgs.Offer);
-            _payPalPaymentSystem.Pay(shop);
+            var paymentInfo = new PaymentInfo(Guid.NewGuid(), offerAcceptedEventArgs.Offer);
+            _payPalPaymentSystem.Pay(paymentInfo);
 
             // Analytics must run before UrlOpened fires, because it reads State to tell a discount
             // purchase from a regular one. After the transition, a discount click would be
