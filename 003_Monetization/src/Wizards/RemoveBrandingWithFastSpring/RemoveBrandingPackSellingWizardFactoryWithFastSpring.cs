@@ -111,7 +111,7 @@ namespace Monetization.Wizards.RemoveBrandingWithFastSpring
             var offers = _packOffersFactory.GetRemoveBrandingPackOffers(_subscriptionPricesProvider);
             // The subscription prices provider must also implement IDiscountPriceProvider.
             // Otherwise this cast throws InvalidCastException before any wizard is built.
-            var discountPriceProvider = (IDiscountPriceProvider)(_subscriptionPricesProvider);
+            var discountPriceProvider = (IDiscountPriceProvider)_subscriptionPricesProvider;
             var discountOffer = _packOffersFactory.GetDiscountRemoveBrandingPackOffers(discountPriceProvider);
 
             // The discount, the total price and the currency sign come from the same provider and
@@ -126,7 +126,7 @@ namespace Monetization.Wizards.RemoveBrandingWithFastSpring
                                                                                   giraffeOfferTextProvider,
                                                                                   packFormsTextProvider);
 
-            var removeBrandingPackViewModelsFactory =
+            var removeBrandingPackSaleUiService =
                 new PackSaleUiService(new PackViewModelsFactory(_keyValidationTextProvider, packFormsTextProvider,
                                                                 packFeatureTextProvider, _getOfferDesignProvider,
                                                                 discountOfferViewModelFactory, offers, false),
@@ -138,7 +138,7 @@ namespace Monetization.Wizards.RemoveBrandingWithFastSpring
                     _removeBrandingPackLicenseChecker,
                     new RemoveBrandingPackStateMachineWithFastSpring(_executor,
                                RemoveBrandingPackSellingStateWithFastSpring.Initial),
-                    removeBrandingPackViewModelsFactory,
+                    removeBrandingPackSaleUiService,
                     _keyActivationStatisticsSender, _analytics,
                     _payPalPaymentSystem, _reactivateKeyService,
                     _giraffeDisplayCondition, _paymentParametersBuilder,

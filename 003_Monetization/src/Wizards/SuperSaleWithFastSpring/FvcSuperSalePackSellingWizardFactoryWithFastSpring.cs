@@ -104,7 +104,7 @@ namespace Monetization.Wizards.SuperSaleWithFastSpring
             // A new offer is requested per wizard. The same instance goes to the view models and
             // to the wizard, so the offer shown is the one passed to payment.
             IOffer offer = _packOffersFactory.GetSuperSalePackOffer(_superSalePriceProvider);
-            var fvcSuperSalePackSellingViewModelsProviderPayPal =
+            var fvcSuperSalePackUiService =
                 new FvcSuperSalePackUiService(new SuperSalePackViewModelsFactory(_keyValidationTextProvider, new SuperSalePackFormsTextProvider(),
                     offer, _offerCurrencyProvider, _superSalePackSetModel, _cultureInfo,
                     false), _navigator, _dialogShower);
@@ -115,7 +115,7 @@ namespace Monetization.Wizards.SuperSaleWithFastSpring
                                                           new FvcSuperSalePackStateMachineWithFastSpring(
                                                               _asyncExecutor,
                                                               FvcSuperSalePackSellingStateWithFastSpring.Initial),
-                                                          fvcSuperSalePackSellingViewModelsProviderPayPal,
+                                                          fvcSuperSalePackUiService,
                                                           _keyActivationStatisticsSender, _analytics,
                                                           _fastSpringPaymentSystem, _inAppFastSpring, _inAppCompatibilityChecker, _reactivateKeyService,
                                                           _paymentAnalyticsSender, offer);

@@ -168,7 +168,7 @@ namespace Monetization.Wizards.SuperSpeedWithFastSpring
             // InvalidOperationException.
             var offer = _packOffersFactory.GetSuperSpeedPackOffers(_subscriptionPricesProvider).First();
 
-            IAlreadyHaveKeyTextProvider key = _alreadyHaveKeyTextProvidersFactory.Create(AlreadyHaveKeyTextProviderType.SuperSpeed);
+            IAlreadyHaveKeyTextProvider alreadyHaveKeyTextProvider = _alreadyHaveKeyTextProvidersFactory.Create(AlreadyHaveKeyTextProviderType.SuperSpeed);
 
             return new OneClickToCheckoutSellingWizard
             (
@@ -178,7 +178,7 @@ namespace Monetization.Wizards.SuperSpeedWithFastSpring
                 _inAppFastSpringPaymentSystem,
                 _inAppCompatibilityChecker,
                 new AlreadyHaveKeyUiService(_navigator), 
-                key,
+                alreadyHaveKeyTextProvider,
                 _superSpeedPackLicenseChecker,
                 _reactivateKeyService,
                 _keyActivationStatisticsSender,
